@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.Serialization;
+using System.Collections.Generic;
+
+namespace Bratevik.Resources.MediaLocator
+{
+    [Serializable]
+    [CollectionDataContract]
+    public class SaveResizeDetailsList : List<SaveResizeDetails>
+    {
+        public SaveResizeDetailsList()
+            : base()
+        {
+        }
+
+        internal MediaLocatorService.SaveResizeDetailsList ToMediaLocatorServiceSaveResizeDetailsList()
+        {
+            MediaLocatorService.SaveResizeDetailsList sqdlSvcList = new MediaLocatorService.SaveResizeDetailsList();
+            sqdlSvcList.AddRange(this.ConvertAll(x => MediaLocatorToMediaLocatorService(x)));
+            return sqdlSvcList;
+        }
+
+        public static MediaLocatorService.SaveResizeDetails MediaLocatorToMediaLocatorService(SaveResizeDetails SRD)
+        {
+            return SRD.ToMediaLocatorServiceSaveResizeDetails();
+        }
+    }
+}
