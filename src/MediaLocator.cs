@@ -757,7 +757,7 @@ namespace Bratevik.Resources.MediaLocator
             Encoding btEnc = DetectEncoding(btData);
 
             if (btEnc != null)
-                return btEnc.GetString(btData);
+                return btEnc.GetString(btData, btEnc.GetPreamble().Length, btData.Length - btEnc.GetPreamble().Length);
             else
                 return Encoding.GetEncoding("windows-1252").GetString(btData);
         }
@@ -1111,10 +1111,12 @@ namespace Bratevik.Resources.MediaLocator
             {
                 if (btData[0] == 0xef && btData[1] == 0xbb && btData[2] == 0xbf) //239 187 191
                     oEncoding = Encoding.UTF8;
-                else if ((btData[0] == 0xff && btData[1] == 0xfe) || (btData[0] == 0xfe && btData[1] == 0xff)) // 255 254 , 254 255
+                else if (btData[0] == 0xff && btData[1] == 0xfe) // 255 254
                     oEncoding = Encoding.Unicode;
+                else if (btData[0] == 0xfe && btData[1] == 0xff) // 254 255
+                    oEncoding = Encoding.BigEndianUnicode;
                 else if (btData[0] == 0x00 && btData[1] == 0x00 && btData[2] == 0xfe && btData[3] == 0xff) //0 0 254 255
-                    oEncoding = Encoding.UTF32;
+                    oEncoding = new UTF32Encoding(true, true);
                 else if (btData[0] == 0x2b && btData[1] == 0x2f && btData[2] == 0x76) //43 47 118
                     oEncoding = Encoding.UTF7;
             }
@@ -1240,7 +1242,7 @@ namespace Bratevik.Resources.MediaLocator
             if (iStart > 0)
             {
                 string sTemp = sQueryString.Substring(iStart + sQueryStringSuffix.Length + 2);
-                if (sTemp.IndexOf("&") > 0)
+                if (sTemp.IndexOf("&") >= 0)
                     sTemp = sTemp.Substring(0, sTemp.IndexOf("&"));
                 return HttpUtility.UrlDecode(sTemp);
             }

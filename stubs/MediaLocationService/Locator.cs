@@ -22,7 +22,8 @@ using Bratevik.Resources.MediaLocator.MediaLocatorService;
 
 namespace Bratevik.MediaLocationService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    // Mono sends a fault's own reason only with IncludeExceptionDetailInFaults
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, IncludeExceptionDetailInFaults = true)]
     public class Locator : ILocator, IDisposable
     {
         /// <summary>
