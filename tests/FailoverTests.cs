@@ -24,13 +24,13 @@ namespace Bratevik.Resources.MediaLocator.Tests
 
         MediaLocator FirstThenSecond()
         {
-            return Settings.Open("FIRST", 5, Settings.Location("SECOND", _oS.Second.Http), Settings.Location("FIRST", _oS.First.Http));
+            return Settings.Open("FIRST", Settings.Location("SECOND", _oS.Second.Http), Settings.Location("FIRST", _oS.First.Http));
         }
 
         [Fact]
         public void J1_J16_NamedLocationFirst_WhereNothingListensItIsBlacklisted_RestKeepTheirOrder()
         {
-            MediaLocator oML = Settings.Open("C", 5, Settings.Location("A", _oS.First.Http, sMediaPage: "A.aspx"), Settings.Location("B", _oS.First.Http, sMediaPage: "B.aspx"), Settings.Location("C", Settings.Dead(), sMediaPage: "C.aspx"));
+            MediaLocator oML = Settings.Open("C", Settings.Location("A", _oS.First.Http, sMediaPage: "A.aspx"), Settings.Location("B", _oS.First.Http, sMediaPage: "B.aspx"), Settings.Location("C", Settings.Dead(), sMediaPage: "C.aspx"));
             Assert.Contains("/C.aspx?", oML.GetServingURL("FR", "PI", "1", "", "", "", null, ref _sMsg));
 
             string sPath = oML.GetPhysicalPath("FR", "PI", "J16", ref _sMsg);
@@ -72,11 +72,11 @@ namespace Bratevik.Resources.MediaLocator.Tests
             using (Faulting oBusy = new Faulting("Server Too Busy"))
             using (Server oThird = new Server("FR/PI"))
             {
-                MediaLocator oML = Settings.Open("REDIRECT", 5, Settings.Location("REDIRECT", oRedirect.Http), Settings.Location("THIRD", oThird.Http), Settings.Location("SECOND", _oS.Second.Http));
+                MediaLocator oML = Settings.Open("REDIRECT", Settings.Location("REDIRECT", oRedirect.Http), Settings.Location("THIRD", oThird.Http), Settings.Location("SECOND", _oS.Second.Http));
                 Assert.Equal(_oS.Second.PathOf("PI", "J16"), oML.GetPhysicalPath("FR", "PI", "J16", ref _sMsg));
                 Assert.Equal("", _sMsg);
 
-                oML = Settings.Open("BUSY", 5, Settings.Location("BUSY", oBusy.Http), Settings.Location("SECOND", _oS.Second.Http));
+                oML = Settings.Open("BUSY", Settings.Location("BUSY", oBusy.Http), Settings.Location("SECOND", _oS.Second.Http));
                 Assert.Equal(_oS.Second.PathOf("PI", "J16"), oML.GetPhysicalPath("FR", "PI", "J16", ref _sMsg));
                 Assert.StartsWith(_oS.Second.Http, oML.GetServingURL("FR", "PI", "J16", "", "", "", null, ref _sMsg));
             }
@@ -85,7 +85,7 @@ namespace Bratevik.Resources.MediaLocator.Tests
         [Fact]
         public void J16_OverNetTcp()
         {
-            MediaLocator oML = Settings.Open("TCP", 5, Settings.Location("TCP", _oS.First.Http, _oS.First.Tcp));
+            MediaLocator oML = Settings.Open("TCP", Settings.Location("TCP", _oS.First.Http, _oS.First.Tcp));
             Assert.True(oML.SaveFileContents(new byte[] { 6, 1 }, "FR", "PIT", "J16-TCP", "", "", "bin", null, null, null, ref _sMsg), _sMsg);
             Assert.Equal(new byte[] { 6, 1 }, oML.GetFileContents("FR", "PIT", "J16-TCP", "", "", "bin", null, null, ref _sMsg));
             Assert.Equal(_oS.First.PathOf("PIT", "J16-TCP.bin"), oML.GetFileDetails("FR", "PIT", "J16-TCP", "", "", "bin", null, null, ref _sMsg).PhysicalPath);

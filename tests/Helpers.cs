@@ -4,7 +4,6 @@
  */
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Bratevik.MediaLocationService;
@@ -46,24 +45,25 @@ namespace Bratevik.Resources.MediaLocator.Tests
         }
 
         /// <summary>Writes a locations file into a new temp folder and returns the folder</summary>
-        public static string Write(int iMinsToBlacklist, params string[] sLocations)
+        public static string Write(params string[] sLocations)
         {
             string sFolder = TempFolder();
-            Write(sFolder, iMinsToBlacklist, sLocations);
+            Rewrite(sFolder, sLocations);
             return sFolder;
         }
 
-        public static void Write(string sFolder, int iMinsToBlacklist, params string[] sLocations)
+        /// <summary>Writes the locations file in the given folder</summary>
+        public static void Rewrite(string sFolder, params string[] sLocations)
         {
             File.WriteAllText(sFolder + "MediaLocations_Locations_" + InstallationCode + ".xml",
-                "<MediaLocations><MediaLocationService><MinsToReload>10</MinsToReload><MinsToBlacklistMediaLocationServers>" + iMinsToBlacklist
-                + "</MinsToBlacklistMediaLocationServers><ErrorsThatTriggerRedirect><Message>Server Too Busy</Message></ErrorsThatTriggerRedirect></MediaLocationService><LocationList>"
+                "<MediaLocations><MediaLocationService><MinsToReload>10</MinsToReload><MinsToBlacklistMediaLocationServers>5</MinsToBlacklistMediaLocationServers>"
+                + "<ErrorsThatTriggerRedirect><Message>Server Too Busy</Message></ErrorsThatTriggerRedirect></MediaLocationService><LocationList>"
                 + string.Concat(sLocations) + "</LocationList></MediaLocations>");
         }
 
-        public static MediaLocator Open(string sLocation, int iMinsToBlacklist, params string[] sLocations)
+        public static MediaLocator Open(string sLocation, params string[] sLocations)
         {
-            return new MediaLocator(InstallationCode, "G", "", sLocation, Write(iMinsToBlacklist, sLocations));
+            return new MediaLocator(InstallationCode, "G", "", sLocation, Write(sLocations));
         }
     }
 

@@ -22,7 +22,7 @@ namespace Bratevik.Resources.MediaLocator.Tests
         public JobTests(StandIns oStandIns)
         {
             _oServer = oStandIns.First;
-            _oML = Settings.Open("FIRST", 5, Settings.Location("FIRST", _oServer.Http));
+            _oML = Settings.Open("FIRST", Settings.Location("FIRST", _oServer.Http));
         }
 
         /// <summary>Saves the bytes as FR/PI sID.txt and returns where the stand-in keeps them</summary>

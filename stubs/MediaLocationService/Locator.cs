@@ -183,9 +183,9 @@ namespace Bratevik.MediaLocationService
 
         public FileDetails GetFileDetails2(string sInstallationCode, string sInstallationGroup, string sApplicationMode, string sSystem, string sType, string sID, string sUserPrefix, string sUserSuffix, string sOverrideExtension, string sSubstitutions, string sArgumentCheckSum, ResizeDetails oRD)
         {
-            string sPath = KnownFilePath(sSystem, sType, sID, sUserPrefix, sUserSuffix, sOverrideExtension);
             FileDetails oFD = new FileDetails();
             oFD.ServingURL = ServingURL(sSystem, sType, sID, sUserPrefix, sUserSuffix, sOverrideExtension);
+            string sPath = FilePath(sSystem, sType, sID, sUserPrefix, sUserSuffix, sOverrideExtension);
             oFD.PhysicalPath = sPath;
             oFD.Exists = File.Exists(sPath);
             if (oFD.Exists)
