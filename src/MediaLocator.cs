@@ -211,7 +211,7 @@ namespace Bratevik.Resources.MediaLocator
             }
             catch (Exception oEx)
             {
-                throw new Exception("Unable to load MediaLocationService values from locations file: " + oEx.Message, oEx.InnerException);
+                throw new Exception("Unable to load MediaLocationService values from locations file: " + oEx.Message, oEx);
             }
         }
 
@@ -379,7 +379,9 @@ namespace Bratevik.Resources.MediaLocator
         {
             if (_oBlackListedEndpoints.Count > 0)
             {
-                IDictionaryEnumerator oBlackListedEndpoint = new Hashtable(_oBlackListedEndpoints).GetEnumerator();
+                IDictionaryEnumerator oBlackListedEndpoint;
+                lock (_oBlackListedEndpoints)
+                    oBlackListedEndpoint = new Hashtable(_oBlackListedEndpoints).GetEnumerator();
                 while (oBlackListedEndpoint.MoveNext())
                 {
 
@@ -776,7 +778,7 @@ namespace Bratevik.Resources.MediaLocator
         {
             sReturnedMsg = "";
 
-            string sCS = CheckSum(_sInstallationCode, sSystem, sType, sID);
+            string sCS = CheckSum(sInstallationCode, sSystem, sType, sID);
             string sSubList = "";
             if (sSubstitutions != null)
                 sSubList = String.Join("||", sSubstitutions.ToArray());
@@ -840,7 +842,7 @@ namespace Bratevik.Resources.MediaLocator
         {
             sReturnedMsg = "";
 
-            string sCS = CheckSum(_sInstallationCode, sSystem, sType, sID);
+            string sCS = CheckSum(sInstallationCode, sSystem, sType, sID);
             string sSubList = "";
             if (sSubstitutions != null)
                 sSubList = String.Join("||", sSubstitutions.ToArray());
@@ -1149,7 +1151,7 @@ namespace Bratevik.Resources.MediaLocator
 
             try
             {
-                string sCheckSum = CheckSum(_sInstallationCode, sSystem, sType, sID);
+                string sCheckSum = CheckSum(sInstallationCode, sSystem, sType, sID);
                 string sSubList = "";
                 if (sSubstitutions != null)
                     sSubList = String.Join("||", sSubstitutions.ToArray());
@@ -1233,12 +1235,12 @@ namespace Bratevik.Resources.MediaLocator
         /// <returns></returns>
         private string ExtractParamFromURL(string sQueryString, string sQueryStringSuffix)
         {
-            sQueryString = sQueryString.ToLower();
+            string sLowerQueryString = sQueryString.ToLower();
             sQueryStringSuffix = sQueryStringSuffix.ToLower();
 
-            int iStart = sQueryString.IndexOf("?" + sQueryStringSuffix + "=");
+            int iStart = sLowerQueryString.IndexOf("?" + sQueryStringSuffix + "=");
             if (iStart < 0)
-                iStart = sQueryString.IndexOf("&" + sQueryStringSuffix + "=");
+                iStart = sLowerQueryString.IndexOf("&" + sQueryStringSuffix + "=");
             if (iStart > 0)
             {
                 string sTemp = sQueryString.Substring(iStart + sQueryStringSuffix.Length + 2);
@@ -1300,7 +1302,7 @@ namespace Bratevik.Resources.MediaLocator
 
             try
             {
-                string sCheckSum = CheckSum(_sInstallationCode, sSystem, sType, sID);
+                string sCheckSum = CheckSum(sInstallationCode, sSystem, sType, sID);
                 string sSubList = "";
                 if (sSubstitutions != null)
                     sSubList = String.Join("||", sSubstitutions.ToArray());
@@ -1357,7 +1359,7 @@ namespace Bratevik.Resources.MediaLocator
         {
             sReturnedMsg = "";
 
-            string sCS = CheckSum(_sInstallationCode, sSystem, sType, sID);
+            string sCS = CheckSum(sInstallationCode, sSystem, sType, sID);
             string sSubList = "";
             if (sSubstitutions != null)
                 sSubList = String.Join("||", sSubstitutions.ToArray());

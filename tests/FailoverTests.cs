@@ -99,11 +99,12 @@ namespace Bratevik.Resources.MediaLocator.Tests
         Message Call(Message oRequest);
     }
 
-    /// <summary>A Media Location Service that answers every call with a fault of the given reason</summary>
+    /// <summary>A Media Location Service that answers every call with a fault of the given reason and keeps the last call's body</summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, IncludeExceptionDetailInFaults = true)]
     public class Faulting : IAnyCall, IDisposable
     {
         public readonly string Http = Settings.Dead();
+        public string Request = "";
         readonly string _sReason;
         readonly ServiceHost _oHost;
 
@@ -117,6 +118,7 @@ namespace Bratevik.Resources.MediaLocator.Tests
 
         public Message Call(Message oRequest)
         {
+            Request = oRequest.GetReaderAtBodyContents().ReadOuterXml();
             throw new FaultException(_sReason);
         }
 

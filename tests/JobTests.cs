@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Bratevik.Resources.MediaLocator.Tests
@@ -35,6 +36,16 @@ namespace Bratevik.Resources.MediaLocator.Tests
         string ServerURL(string sID)
         {
             return _oServer.Http + "Media.aspx?sy=FR&ty=PI&i=" + sID + "&up=&us=&e=txt";
+        }
+
+        /// <summary>The body of the last call that a MediaLocator sends to a recording service</summary>
+        string Sent(Action<MediaLocator> oCall)
+        {
+            using (Faulting oRecorder = new Faulting("Recorded"))
+            {
+                oCall(Settings.Open("REC", Settings.Location("REC", oRecorder.Http)));
+                return oRecorder.Request;
+            }
         }
 
         [Fact]
@@ -92,6 +103,7 @@ namespace Bratevik.Resources.MediaLocator.Tests
             Assert.True(_oML.FileExists(_oML.GetServingURL("FR", "PI", "J8", "", "", "txt", null, ref _sMsg)));
             Assert.True(_oML.FileExists(_oML.GetServingURL("FR", "PI", "J8", "", "", "txt", null, null, true, ref _sMsg), true));
             Assert.False(_oML.FileExists(_oML.GetServingURL("FR", "PI", "J8-NOT", "", "", "txt", null, ref _sMsg)));
+            Assert.Contains("sID>J8Up<", Sent(oML => oML.FileExists(oML.GetServingURL("FR", "PI", "J8Up", "", "", "txt", null, ref _sMsg))));
         }
 
         [Fact]
@@ -166,6 +178,17 @@ namespace Bratevik.Resources.MediaLocator.Tests
             Assert.Equal(ServerURL("J13"), _oML.GetCloudServingURL("FR", "PI", "J13", "", "", "txt", null, ref _sMsg));
             Assert.Equal(ServerURL("J13"), _oML.GetCloudServingURL("TEST", "G", "", "FR", "PI", "J13", "", "", "txt", null, ref _sMsg));
             Assert.Equal(ServerURL("J13") + "&expiry=2030-01-02T03%3a04%3a05", _oML.GetCloudURL("TEST", "G", "", "FR", "PI", "J13", "", "", "txt", null, new DateTime(2030, 1, 2, 3, 4, 5), null, ref _sMsg));
+        }
+
+        [Fact]
+        public void J7_J9_J11_J12_J13_CallsForAnotherInstallation_AreSignedWithItsCode()
+        {
+            string sSigned = "sArgumentCheckSum>" + Regex.Match(_oML.GetServingURL("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, null, false, ref _sMsg), "&k=([^&]*)").Groups[1].Value + "<";
+            Assert.Contains(sSigned, Sent(oML => oML.FileExists("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, true, ref _sMsg)));
+            Assert.Contains(sSigned, Sent(oML => oML.GetFileContents("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, null, ref _sMsg)));
+            Assert.Contains(sSigned, Sent(oML => oML.GetFileContentStream("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, null, ref _sMsg)));
+            Assert.Contains(sSigned, Sent(oML => oML.GetFileDetails("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, null, ref _sMsg)));
+            Assert.Contains(sSigned, Sent(oML => oML.GetCloudServingURL("OTHER", "G", "", "FR", "PI", "ID", "", "", "txt", null, ref _sMsg)));
         }
 
         [Fact]
