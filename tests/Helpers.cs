@@ -7,6 +7,10 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Bratevik.MediaLocationService;
+using Xunit;
+
+// Mono's WCF registers http listeners in a table that is not thread-safe: start the stand-ins one test class at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Bratevik.Resources.MediaLocator.Tests
 {
