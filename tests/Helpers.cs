@@ -75,13 +75,25 @@ namespace Bratevik.Resources.MediaLocator.Tests
     public class Server : IDisposable
     {
         public readonly string Store = Settings.TempFolder();
-        public readonly int HttpPort = Settings.FreePort();
-        public readonly int TcpPort = Settings.FreePort();
+        public readonly int HttpPort;
+        public readonly int TcpPort;
         readonly Locator _oLocator;
 
         public Server(params string[] sDefinitions)
         {
-            _oLocator = Bratevik.MediaLocationService.Locator.Start(Store, HttpPort, TcpPort, sDefinitions);
+            // A free port can be taken again before the stand-in binds it: then take two others
+            for (int iTry = 1; _oLocator == null; iTry++)
+            {
+                HttpPort = Settings.FreePort();
+                TcpPort = Settings.FreePort();
+                try
+                {
+                    _oLocator = Bratevik.MediaLocationService.Locator.Start(Store, HttpPort, TcpPort, sDefinitions);
+                }
+                catch (SocketException) when (iTry < 3)
+                {
+                }
+            }
         }
 
         public string Http { get { return "http://127.0.0.1:" + HttpPort + "/"; } }

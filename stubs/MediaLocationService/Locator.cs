@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Threading;
 using System.Web;
 using Bratevik.Resources.MediaLocator.MediaLocatorService;
@@ -65,6 +66,8 @@ namespace Bratevik.MediaLocationService
             oTcpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
 
             oLocator._oHost = new ServiceHost(oLocator);
+            // Mono's net.tcp service loses a connection that comes while it still closes the one before: one session at a time
+            oLocator._oHost.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 1 });
             oLocator._oHost.AddServiceEndpoint(typeof(ILocator), oHttpBinding, "http://localhost:" + iHttpPort + "/" + ServicePage);
             oLocator._oHost.AddServiceEndpoint(typeof(ILocator), oTcpBinding, "net.tcp://localhost:" + iTcpPort + "/" + ServicePage);
             oLocator._oHost.Open();
