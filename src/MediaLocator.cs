@@ -227,9 +227,9 @@ namespace Bratevik.Resources.MediaLocator
         private Bratevik.Resources.MediaLocator.MediaLocatorService.LocatorClient GetLocatorClient(ref Hashtable oEndpointsChecked, ref EndpointDetails oEndpointUsed, bool bUseStreamingTransferMode)
         {
             //Attempt to determine which endpoint can be called
-            EndpointAddress _oEA;
-            WSHttpBinding _oHttpBinding;
-            NetTcpBinding _oTcpBinding;
+            EndpointAddress oEA;
+            WSHttpBinding oHttpBinding;
+            NetTcpBinding oTcpBinding;
 
             ClearBlackListedEndpoints();
 
@@ -263,38 +263,38 @@ namespace Bratevik.Resources.MediaLocator
             if (!oEndpointsChecked.ContainsKey(oEndpointUsed.URI))
                 oEndpointsChecked.Add(oEndpointUsed.URI, oEndpointUsed.Location);
 
-            SpnEndpointIdentity oS = new SpnEndpointIdentity("");
+            SpnEndpointIdentity oIdentity = new SpnEndpointIdentity("");
 
 
             if (oEndpointUsed.URI.Scheme.StartsWith("http", StringComparison.InvariantCultureIgnoreCase))
             {
-                _oHttpBinding = new WSHttpBinding();
-                _oEA = new EndpointAddress(oEndpointUsed.URI, oS);
+                oHttpBinding = new WSHttpBinding();
+                oEA = new EndpointAddress(oEndpointUsed.URI, oIdentity);
 
-                _oHttpBinding.Name = oEndpointUsed.Location;
-                _oHttpBinding.Security.Mode = SecurityMode.None;
-                _oHttpBinding.Security.Message.NegotiateServiceCredential = true;
-                _oHttpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
-                _oHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
-                _oHttpBinding.SendTimeout = new TimeSpan(0, 5, 0);
-                _oHttpBinding.MaxReceivedMessageSize = 2147483647;
-                _oHttpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
-                return new LocatorClient(_oHttpBinding, _oEA);
+                oHttpBinding.Name = oEndpointUsed.Location;
+                oHttpBinding.Security.Mode = SecurityMode.None;
+                oHttpBinding.Security.Message.NegotiateServiceCredential = true;
+                oHttpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
+                oHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
+                oHttpBinding.SendTimeout = new TimeSpan(0, 5, 0);
+                oHttpBinding.MaxReceivedMessageSize = 2147483647;
+                oHttpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
+                return new LocatorClient(oHttpBinding, oEA);
             }
             else
             {
-                _oTcpBinding = new NetTcpBinding();
-                _oEA = new EndpointAddress(oEndpointUsed.URI, oS);
+                oTcpBinding = new NetTcpBinding();
+                oEA = new EndpointAddress(oEndpointUsed.URI, oIdentity);
 
-                _oTcpBinding.Name = oEndpointUsed.Location;
-                _oTcpBinding.Security.Mode = SecurityMode.None;
-                _oTcpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
-                _oTcpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
-                _oTcpBinding.SendTimeout = new TimeSpan(0, 5, 0);
-                _oTcpBinding.MaxReceivedMessageSize = 2147483647;
-                _oTcpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
+                oTcpBinding.Name = oEndpointUsed.Location;
+                oTcpBinding.Security.Mode = SecurityMode.None;
+                oTcpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
+                oTcpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
+                oTcpBinding.SendTimeout = new TimeSpan(0, 5, 0);
+                oTcpBinding.MaxReceivedMessageSize = 2147483647;
+                oTcpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
 
-                return new LocatorClient(_oTcpBinding, _oEA);
+                return new LocatorClient(oTcpBinding, oEA);
             }
         }
 
@@ -756,10 +756,10 @@ namespace Bratevik.Resources.MediaLocator
             if (sReturnedMsg.Length > 0)
                 throw new Exception(sReturnedMsg);
 
-            Encoding btEnc = DetectEncoding(btData);
+            Encoding oEncoding = DetectEncoding(btData);
 
-            if (btEnc != null)
-                return btEnc.GetString(btData, btEnc.GetPreamble().Length, btData.Length - btEnc.GetPreamble().Length);
+            if (oEncoding != null)
+                return oEncoding.GetString(btData, oEncoding.GetPreamble().Length, btData.Length - oEncoding.GetPreamble().Length);
             else
                 return Encoding.GetEncoding("windows-1252").GetString(btData);
         }
@@ -1069,12 +1069,12 @@ namespace Bratevik.Resources.MediaLocator
 
                     oMs = new MemoryStream();
                     byte[] d = new byte[65537];
-                    using (Stream sDownloadStream = resp.GetResponseStream())
+                    using (Stream oDownloadStream = resp.GetResponseStream())
                     {
                         iTotalBytesRead = 1;
                         do
                         {
-                            iTotalBytesRead = sDownloadStream.Read(d, 0, 65536);
+                            iTotalBytesRead = oDownloadStream.Read(d, 0, 65536);
                             oMs.Write(d, 0, iTotalBytesRead);
 
                             if (bFirstTime && iTotalBytesRead > 3)
@@ -1083,7 +1083,7 @@ namespace Bratevik.Resources.MediaLocator
                                 oBOCEncoding = DetectEncoding(d);
                             }
                         } while (iTotalBytesRead > 0);
-                        sDownloadStream.Close();
+                        oDownloadStream.Close();
                     }
                     oMs.Seek(0, SeekOrigin.Begin);
 
@@ -1146,7 +1146,7 @@ namespace Bratevik.Resources.MediaLocator
         {
             sReturnedMsg = "";
             LocatorClient oClient = null;
-            bool bSaved = false;
+            bool bExists = false;
             EndpointDetails oEndpointUsed = null;
 
             try
@@ -1163,11 +1163,11 @@ namespace Bratevik.Resources.MediaLocator
                 if (oEndpointsChecked.Count <= _oEndpoints.Count)
                 {
                     //Call the method on the client
-                    bSaved = oClient.FileExists2(sInstallationCode, sInstallationGroup, sApplicationMode, sSystem, sType, sID, sUserPrefix, sUserSuffix, sOverrideExtension, sSubList, sCheckSum);
+                    bExists = oClient.FileExists2(sInstallationCode, sInstallationGroup, sApplicationMode, sSystem, sType, sID, sUserPrefix, sUserSuffix, sOverrideExtension, sSubList, sCheckSum);
                 }
 
                 // If not found, then try again against any other Media Locator services configured in case they can resolve it
-                if (!bSaved && oEndpointsChecked.Count < _oEndpoints.Count)
+                if (!bExists && oEndpointsChecked.Count < _oEndpoints.Count)
                 {
                     throw new Exception(TRY_NEXT_ML_SERVER);
                 } 
@@ -1198,7 +1198,7 @@ namespace Bratevik.Resources.MediaLocator
                         )
                     {
                         sReturnedMsg = "";
-                        bSaved = false;
+                        bExists = false;
                     }
                     else
                     {
@@ -1219,7 +1219,7 @@ namespace Bratevik.Resources.MediaLocator
             }
 
 
-            return bSaved;
+            return bExists;
         }
 
         [Obsolete("Use FileExists() with specific arguments")]
@@ -1412,9 +1412,9 @@ namespace Bratevik.Resources.MediaLocator
         #region Other Support Functions
 
 
-        static private string CheckSum(string sTerritory, string sSystem, string sType, string sID)
+        static private string CheckSum(string sInstallationCode, string sSystem, string sType, string sID)
         {
-            string sTemp = sTerritory + sID + sSystem + sType;
+            string sTemp = sInstallationCode + sID + sSystem + sType;
             string sS1;
             string sS2;
             string sS3;

@@ -15,9 +15,9 @@ namespace Bratevik.Resources.MediaLocator
 
         internal MediaLocatorService.SaveResizeDetailsList ToMediaLocatorServiceSaveResizeDetailsList()
         {
-            MediaLocatorService.SaveResizeDetailsList sqdlSvcList = new MediaLocatorService.SaveResizeDetailsList();
-            sqdlSvcList.AddRange(this.ConvertAll(x => MediaLocatorToMediaLocatorService(x)));
-            return sqdlSvcList;
+            MediaLocatorService.SaveResizeDetailsList oSvcList = new MediaLocatorService.SaveResizeDetailsList();
+            oSvcList.AddRange(this.ConvertAll(x => MediaLocatorToMediaLocatorService(x)));
+            return oSvcList;
         }
 
         public static MediaLocatorService.SaveResizeDetails MediaLocatorToMediaLocatorService(SaveResizeDetails SRD)
