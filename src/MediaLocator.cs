@@ -148,10 +148,10 @@ namespace Bratevik.Resources.MediaLocator
                                                      .Descendants("Location"))
                                where ((oLocationRef.Element("WebSiteTcp") != null && oLocationRef.Element("WebSiteTcp").Value != "") ||
                                      (oLocationRef.Element("WebSite") != null && oLocationRef.Element("WebSite").Value != "")) &&
-                                     oLocationRef.Attribute("Online").Value.ToString() == "1"
+                                     oLocationRef.Attribute("Online").Value == "1"
                                select new
                                {
-                                   Name = oLocationRef.Attribute("Name").Value.ToString(),
+                                   Name = oLocationRef.Attribute("Name").Value,
                                    MediaLocationServiceHttp = (string)oLocationRef.Element("WebSite") ?? "",
                                    MediaLocationServiceTcp = (string)oLocationRef.Element("WebSiteTcp") ?? "",
                                    MediaLocationServiceSvc = (string)oLocationRef.Element("WebSiteSvc") ?? "",
@@ -166,23 +166,23 @@ namespace Bratevik.Resources.MediaLocator
 
                             foreach (var result in info)
                             {
-                                    if (result.MediaLocationServiceTcp.ToString().Length > 0)
-                                        sTemp = result.MediaLocationServiceTcp.ToString();
+                                    if (result.MediaLocationServiceTcp.Length > 0)
+                                        sTemp = result.MediaLocationServiceTcp;
                                     else
-                                        sTemp = result.MediaLocationServiceHttp.ToString();
+                                        sTemp = result.MediaLocationServiceHttp;
 
-                                    sHttpTemp = result.MediaLocationServiceHttp.ToString(); 
+                                    sHttpTemp = result.MediaLocationServiceHttp; 
 
                                     if (!sTemp.EndsWith("/"))
                                         sTemp += "/";
                                     if (!sHttpTemp.EndsWith("/"))
                                         sHttpTemp += "/";
 
-                                    _oEndpoints.Add(new EndpointDetails(result.Name.ToString().ToUpper(),
-                                                                        sTemp + result.MediaLocationServiceSvc.ToString(),
-                                                                        sHttpTemp + result.MediaServingPage.ToString()));
+                                    _oEndpoints.Add(new EndpointDetails(result.Name.ToUpper(),
+                                                                        sTemp + result.MediaLocationServiceSvc,
+                                                                        sHttpTemp + result.MediaServingPage));
 
-                                    bFound = bFound || result.Name.ToString().ToUpper() == _sLocation.ToUpper();
+                                    bFound = bFound || result.Name.ToUpper() == _sLocation.ToUpper();
                             }
                             if (_oEndpoints.Count == 0)
                             {
@@ -277,8 +277,8 @@ namespace Bratevik.Resources.MediaLocator
                 oHttpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
                 oHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
                 oHttpBinding.SendTimeout = new TimeSpan(0, 5, 0);
-                oHttpBinding.MaxReceivedMessageSize = 2147483647;
-                oHttpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
+                oHttpBinding.MaxReceivedMessageSize = int.MaxValue;
+                oHttpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
                 return new LocatorClient(oHttpBinding, oEA);
             }
             else
@@ -291,8 +291,8 @@ namespace Bratevik.Resources.MediaLocator
                 oTcpBinding.OpenTimeout = new TimeSpan(0, 0, 10);
                 oTcpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
                 oTcpBinding.SendTimeout = new TimeSpan(0, 5, 0);
-                oTcpBinding.MaxReceivedMessageSize = 2147483647;
-                oTcpBinding.ReaderQuotas.MaxArrayLength = 2147483647;
+                oTcpBinding.MaxReceivedMessageSize = int.MaxValue;
+                oTcpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
 
                 return new LocatorClient(oTcpBinding, oEA);
             }
@@ -1267,11 +1267,10 @@ namespace Bratevik.Resources.MediaLocator
 
             List<string> sSubstitutions = new List<string>();
 
-            string s = sArgumentList;
             string[] sArguments = new string[1] { "||" };
 
             //split the substitutions and put into  list object                       
-            foreach (string sArg in s.Split(sArguments, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string sArg in sArgumentList.Split(sArguments, StringSplitOptions.RemoveEmptyEntries))
             {
                 sSubstitutions.Add(sArg);
             }
